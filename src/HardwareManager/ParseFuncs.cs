@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using CppExpat;
 using TimeTypes;
 
 namespace HardwareManager {

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 
 using CppExpat;
+using HardwareManager;
 using TimeTypes;
 
 namespace HwMgr
@@ -77,15 +78,15 @@ namespace HwMgr
       }
       else if (name == "PciDevice" || name == "Pci")
       {
-        newState = new PciParseState(deviceManager);
+        newState = new PciParseState(deviceInfo);
       }
       else if (name == "Ft4232h")
       {
-        newState = new Ft4232hParseState(deviceManager);
+        newState = new Ft4232hParseState(deviceInfo);
       }
       else if (name == "UsbDevice")
       {
-        newState = new UsbDeviceParseState(deviceManager);
+        newState = new UsbDeviceParseState(deviceInfo);
       }
       else
       {
@@ -150,6 +151,10 @@ namespace HwMgr
       if (name == "base" || name == "addr")
       {
         newState = new BaseParseState(timingList);
+      }
+      else if (name == "Sensors")
+      {
+        newState = new SensorsParseState(timingList);
       }
       else
       {
