@@ -7,30 +7,23 @@ namespace Ftd2xx
 {
   public static class D2xxDriver
   {
-    private static List<uint> usbIDs = new List<uint>();
-    private static List<string> serialNumbers = new List<string>();
+    private static List<(uint usbID, string serialNumber)> devices =
+        new List<(uint usbID, string serialNumber)>();
 
     // Replaces the attached devices; no arguments detaches them all
-    public static void AttachDevices(params (uint usbID, string serialNumber)[] devices)
+    public static void AttachDevices(params (uint usbID, string serialNumber)[] attached)
     {
-      usbIDs.Clear();
-      serialNumbers.Clear();
-      foreach ((uint usbID, string serialNumber) in devices)
-      {
-        usbIDs.Add(usbID);
-        serialNumbers.Add(serialNumber);
-      }
+      devices = new List<(uint usbID, string serialNumber)>(attached);
     }
 
     public static int GetNumberOfDevices()
     {
-      return usbIDs.Count;
+      return devices.Count;
     }
 
     public static void GetDeviceInfo(int index, out uint usbID, out string serialNumber)
     {
-      usbID = usbIDs[index];
-      serialNumber = serialNumbers[index];
+      (usbID, serialNumber) = devices[index];
     }
   }
 }
