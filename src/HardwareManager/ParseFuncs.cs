@@ -104,8 +104,9 @@ namespace HardwareManager {
 		{
 				TimingAssoc ta = new TimingAssoc();
 				// Each Addresses element adds one TimingAssoc seeded with the begin time type and
-				// explicit value 8 before any of its children are parsed; later address and
-				// signal-name handlers write into this newest entry.
+				// explicit value 8 before any of its children are parsed, for its first Address;
+				// each later Address adds one more, and the address and signal-name handlers
+				// write into the newest entry.
 				TimeType temp = TimeType.timeTypeBegin;
 				ta.SetExplicitType(temp);
 				ta.SetExplicitValue(8);
@@ -131,6 +132,14 @@ namespace HardwareManager {
     {
       if (name.Equals ("Address"))
 		{
+			  // An Address after one that set its address gets an entry of its own
+			  if (timingList[timingList.Count - 1].address.HasValue)
+			  {
+			    TimingAssoc ta = new TimingAssoc();
+			    ta.SetExplicitType(TimeType.timeTypeBegin);
+			    ta.SetExplicitValue(8);
+			    timingList.Add(ta);
+			  }
 			  newState = new AddressParseState(timingList);
 		}
       else
@@ -232,9 +241,8 @@ namespace HardwareManager {
         // NOTE: Makes new node then adds it to list of nodes
         // New node only made after the host address element is parsed
         if (nameString.Equals("SignalName")) {
-          // Signal names attach to the last TimingAssoc in timingList, which is the one added when
-          // Addresses started; a SignalName end before any Addresses start would index -1 and
-          // throw.
+          // Signal names attach to the last TimingAssoc in timingList, the one of the current
+          // Address; a SignalName end before any Addresses start would index -1 and throw.
           timingList[timingList.Count - 1].AddSignalName(totalString);
         } else {
           return false;
@@ -250,8 +258,8 @@ namespace HardwareManager {
       string totalString = getTotalElementString();
 
       if (nameString.Equals("addr") || nameString.Equals("base")) {
-        // The address text goes to the last TimingAssoc in the list, so every Address under one
-        // Addresses element overwrites that same entry rather than adding a new one.
+        // The address text goes to the last TimingAssoc in the list, the one of the current
+        // Address.
         timingList[timingList.Count - 1].SetAddress(totalString);
       } else {
         return false;

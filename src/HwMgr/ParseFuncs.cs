@@ -131,6 +131,14 @@ namespace HwMgr
     {
       if (name == "Address")
       {
+        // An Address after one that set its address gets an entry of its own
+        if (timingList[timingList.Count - 1].address.HasValue)
+        {
+          TimingAssoc ta = new TimingAssoc();
+          ta.SetExplicitType(TimeType.timeTypeBegin);
+          ta.SetExplicitValue(8);
+          timingList.Add(ta);
+        }
         newState = new AddressParseState(timingList);
       }
       else
@@ -843,7 +851,7 @@ internal partial class Module1
 
   internal static void SetDebugStream(TextWriter streamPtr)
   {
-    if (debugStream != null)
+    if (streamPtr != null)
     {
       savedDebugStream = debugStream;
       debugStream = streamPtr;

@@ -24,17 +24,22 @@ public class SettingsParserTests
     }
   }
 
-  private static string Addresses(string addr)
+  private static string Addresses(params string[] addrs)
   {
-    return "<Addresses><Address><addr>" + addr + "</addr>" +
-           "<Sensors><SignalName>RfSourceSel</SignalName></Sensors></Address></Addresses>";
+    string body = "";
+    foreach (string addr in addrs)
+    {
+      body += "<Address><addr>" + addr + "</addr>" +
+              "<Sensors><SignalName>RfSourceSel</SignalName></Sensors></Address>";
+    }
+    return "<Addresses>" + body + "</Addresses>";
   }
 
   [Fact]
   public void TimingGivesDeviceManagerItsAddressesAscending()
   {
-    Assert.True(Load("<Timing>" + Addresses("0x1A") + Addresses("0x04") + "</Timing>"));
-    Assert.Equal(new uint[] { 0x04, 0x1A }, deviceManager.standardTimingFileAddresses);
+    Assert.True(Load("<Timing>" + Addresses("0x1A", "0x08") + Addresses("0x04") + "</Timing>"));
+    Assert.Equal(new uint[] { 0x04, 0x08, 0x1A }, deviceManager.standardTimingFileAddresses);
   }
 
   [Fact]
