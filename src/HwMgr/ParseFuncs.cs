@@ -131,14 +131,7 @@ namespace HwMgr
     {
       if (name == "Address")
       {
-        // An Address after one that set its address gets an entry of its own
-        if (timingList[timingList.Count - 1].address.HasValue)
-        {
-          TimingAssoc ta = new TimingAssoc();
-          ta.SetExplicitType(TimeType.timeTypeBegin);
-          ta.SetExplicitValue(8);
-          timingList.Add(ta);
-        }
+        TimingAssoc.AddForNextAddress(timingList);
         newState = new AddressParseState(timingList);
       }
       else

@@ -43,6 +43,19 @@ namespace TimeTypes
       signalNames.Add(signalName);
     }
 
+    // Before an Address: when the newest entry already has its address, an earlier Address of
+    // the same Addresses element set it, so this Address gets one more, seeded as the first
+    public static void AddForNextAddress(List<TimingAssoc> timingList)
+    {
+      if (timingList[timingList.Count - 1].address.HasValue)
+      {
+        TimingAssoc ta = new TimingAssoc();
+        ta.SetExplicitType(TimeType.timeTypeBegin);
+        ta.SetExplicitValue(8);
+        timingList.Add(ta);
+      }
+    }
+
     // The addresses set on the entries of a Timing section, ascending
     public static List<uint> SortedAddresses(List<TimingAssoc> timingList)
     {
