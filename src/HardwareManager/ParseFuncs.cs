@@ -228,12 +228,11 @@ namespace HardwareManager {
     public partial class SignalNameParseState {
       // New node only made after the host address element is parsed
       public bool EndElement(string name) {
-        string nameString = (name);
         string totalString = getTotalElementString();
         
         // NOTE: Makes new node then adds it to list of nodes
         // New node only made after the host address element is parsed
-        if (nameString.Equals("SignalName")) {
+        if (name.Equals("SignalName")) {
           // Signal names attach to the last TimingAssoc in timingList, the one of the current
           // Address; a SignalName end before any Addresses start would index -1 and throw.
           timingList[timingList.Count - 1].AddSignalName(totalString);
@@ -247,10 +246,9 @@ namespace HardwareManager {
 	// Register all the element names for which there are state transitions
 	public partial class AddressParseState {
     public bool EndElement(string name) {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString.Equals("addr") || nameString.Equals("base")) {
+      if (name.Equals("addr") || name.Equals("base")) {
         // The address text goes to the last TimingAssoc in the list, the one of the current
         // Address.
         timingList[timingList.Count - 1].SetAddress(totalString);
@@ -267,9 +265,7 @@ namespace HardwareManager {
 
   public partial class TimingParseState {
     public bool EndElement(string name) {
-      string nameString = (name);
-
-      if (nameString.Equals("Timing")) {
+      if (name.Equals("Timing")) {
         // Completion is set before the address table is handed over, and the method still returns
         // true when that table is empty.
         isComplete = true;
@@ -442,10 +438,9 @@ namespace HardwareManager {
   {
     public bool EndElement(System.String name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString.Equals ("SoftwareSettings"))
+      if (name.Equals ("SoftwareSettings"))
       {
         isComplete = true;
       }
@@ -462,10 +457,9 @@ namespace HardwareManager {
   {
     public bool EndElement(System.String name)
 	{
-      string nameString = (name);
       string totalString = getTotalElementString();
       // Any end tag other than GPIB returns false before the device type is touched.
-      if (nameString.Equals("GPIB"))
+      if (name.Equals("GPIB"))
       {
         isComplete = true;
       }
@@ -500,9 +494,8 @@ namespace HardwareManager {
   {
     public bool EndElement(String name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
-      if (nameString.Equals("PciDevice") || nameString.Equals("Pci"))
+      if (name.Equals("PciDevice") || name.Equals("Pci"))
       {
         isComplete = true;
       } else {
@@ -529,9 +522,8 @@ namespace HardwareManager {
   {
     public bool EndElement(String name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
-      if (nameString.Equals("USB"))
+      if (name.Equals("USB"))
       {
         isComplete = true;
       }
@@ -558,9 +550,8 @@ namespace HardwareManager {
   {
     public bool EndElement(String name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
-      if (nameString.Equals("Ft4232h"))
+      if (name.Equals("Ft4232h"))
       {
         isComplete = true;
       }
@@ -586,9 +577,8 @@ namespace HardwareManager {
   {
     public bool EndElement(String name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
-      if (nameString.Equals("UsbDevice"))
+      if (name.Equals("UsbDevice"))
       {
         isComplete = true;
       }

@@ -238,10 +238,9 @@ namespace HwMgr
     // NOTE: Makes new node then adds it to list of nodes
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "SignalName")
+      if (name == "SignalName")
         {
           timingList[timingList.Count - 1].AddSignalName(totalString);
         }
@@ -260,10 +259,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "addr" || nameString == "base")
+      if (name == "addr" || name == "base")
       {
         timingList[timingList.Count - 1].SetAddress(totalString);
       }
@@ -281,9 +279,7 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
-
-      if ((nameString == "Timing"))
+      if (name == "Timing")
       {
         isComplete = true;
 
@@ -440,10 +436,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "SoftwareSettings")
+      if (name == "SoftwareSettings")
       {
         isComplete = true;
       }
@@ -460,10 +455,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "GPIB")
+      if (name == "GPIB")
       {
         isComplete = true;
       }
@@ -502,10 +496,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "PciDevice" || nameString == "Pci")
+      if (name == "PciDevice" || name == "Pci")
       {
         isComplete = true;
       }
@@ -532,10 +525,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "USB")
+      if (name == "USB")
       {
         isComplete = true;
       }
@@ -562,10 +554,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "Ft4232h")
+      if (name == "Ft4232h")
       {
         isComplete = true;
       }
@@ -592,10 +583,9 @@ namespace HwMgr
   {
     public override bool EndElement(string name)
     {
-      string nameString = (name);
       string totalString = getTotalElementString();
 
-      if (nameString == "UsbDevice")
+      if (name == "UsbDevice")
       {
         isComplete = true;
       }
