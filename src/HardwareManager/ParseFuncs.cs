@@ -107,8 +107,7 @@ namespace HardwareManager {
 				// explicit value 8 before any of its children are parsed, for its first Address;
 				// each later Address adds one more, and the address and signal-name handlers
 				// write into the newest entry.
-				TimeType temp = TimeType.timeTypeBegin;
-				ta.SetExplicitType(temp);
+				ta.SetExplicitType(TimeType.timeTypeBegin);
 				ta.SetExplicitValue(8);
 				timingList.Add(ta);
 			  newState = new AddressesParseState(timingList);
@@ -274,10 +273,10 @@ namespace HardwareManager {
                 if (sortedAddressTable.Count != 0) {
                     UInt32[] addArray = new UInt32[sortedAddressTable.Count];
                     // Walks from the last slot down to 0 (the condition tests i, then decrements
-                    // it), so every entry is converted once; for a count of 3 it fills indexes 2,
+                    // it), so every entry is copied once; for a count of 3 it fills indexes 2,
                     // 1, 0.
                     for (int i=addArray.Length; i-->0;) {
-                        addArray[i] = Convert.ToUInt32(sortedAddressTable[i]);
+                        addArray[i] = sortedAddressTable[i];
                     }
                     deviceManager.AddStandardTimingFileAddresses(addArray);
                 }
@@ -612,36 +611,31 @@ namespace HardwareManager {
       {
         case HardwareManager.DeviceModel.GPIB:
           {
-            Dictionary<string, string> mapPtr = ((Dictionary<string, string>)(deviceData));
-            deviceData = (Dictionary<string, string>) null;
+            deviceData = null;
             dm = HardwareManager.DeviceModel.DM_Null;
           }
           break;
         case HardwareManager.DeviceModel.PCI:
           {
-            HardwareManager.PciDeviceContainer containerPtr = ((HardwareManager.PciDeviceContainer)(deviceData));
-            deviceData = (PciDeviceContainer) null;
+            deviceData = null;
             dm = HardwareManager.DeviceModel.DM_Null;
           }
           break;
         case HardwareManager.DeviceModel.USB:
           {
-            HardwareManager.UsbDeviceContainer containerPtr = ((HardwareManager.UsbDeviceContainer)(deviceData));
-            deviceData = (UsbDeviceContainer) null;
+            deviceData = null;
             dm = HardwareManager.DeviceModel.DM_Null;
           }
           break;
         case HardwareManager.DeviceModel.Ft4232h:
           {
-            HardwareManager.Ft4232hDeviceContainer containerPtr = ((HardwareManager.Ft4232hDeviceContainer)(deviceData));
-            deviceData = (Ft4232hDeviceContainer) null;
+            deviceData = null;
             dm = HardwareManager.DeviceModel.DM_Null;
           }
           break;
         case HardwareManager.DeviceModel.UsbDevice:
           {
-            HardwareManager.UsbDeviceContainer containerPtr = ((HardwareManager.UsbDeviceContainer)(deviceData));
-            deviceData = (UsbDeviceContainer) null;
+            deviceData = null;
             dm = HardwareManager.DeviceModel.DM_Null;
           }
           break;

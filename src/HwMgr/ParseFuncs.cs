@@ -107,8 +107,7 @@ namespace HwMgr
       if (name == "Addresses")
       {
         TimingAssoc ta = new TimingAssoc();
-        TimeType temp = TimeType.timeTypeBegin;
-        ta.SetExplicitType(temp);
+        ta.SetExplicitType(TimeType.timeTypeBegin);
         ta.SetExplicitValue(8);
         timingList.Add(ta);
         newState = new AddressesParseState(timingList);
