@@ -821,7 +821,7 @@ internal partial class Module1
     sTbclkMaximumSpeed = spd;
   }
 
-  internal static uint GetTbclMaximumSpeed()
+  internal static uint GetTbclkMaximumSpeed()
   {
     return sTbclkMaximumSpeed;
   }
