@@ -54,7 +54,7 @@ namespace HwMgr
   }
 }
 
-internal partial class Module1
+internal partial class HwMgrGlobals
 {
   private static TextWriter debugStream;
   private static TextWriter savedDebugStream;

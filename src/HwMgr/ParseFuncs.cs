@@ -470,7 +470,7 @@ namespace HwMgr
 #if VERBOSE_HW_MGR
           string debugMsg =
               "==Detected at least one user specified GPIB parameter in initialization file.==\n";
-          Module1.ODS(debugMsg);
+          HwMgrGlobals.ODS(debugMsg);
 #endif
           if (nonStdConstructorCalled == true)
             {
@@ -479,7 +479,7 @@ namespace HwMgr
 
 #if VERBOSE_HW_MGR
           debugMsg = "==Initializing User Defined GPIB Parameters (GPIB.cpp)==\n";
-          Module1.ODS(debugMsg);
+          HwMgrGlobals.ODS(debugMsg);
 #endif
 
           deviceInfo.SetDeviceType(new Dictionary<string, string>(foundMapping));
@@ -649,12 +649,12 @@ namespace HwMgr
   {
     public CritSecLock()
     {
-      Module1.InitializeCriticalSection(criticalSection);
+      HwMgrGlobals.InitializeCriticalSection(criticalSection);
     }
 
     public void Dispose()
     {
-      Module1.DeleteCriticalSection(criticalSection);
+      HwMgrGlobals.DeleteCriticalSection(criticalSection);
     }
   }
 
@@ -797,7 +797,7 @@ namespace TimeTypes
   }
 }
 
-internal partial class Module1
+internal partial class HwMgrGlobals
 {
   private static uint sTbclkMaximumSpeed = 16500000;
 

@@ -3,7 +3,7 @@
 // call until the other, on the same thread.
 using System.Threading;
 
-internal partial class Module1
+internal partial class HwMgrGlobals
 {
   internal static void InitializeCriticalSection(object criticalSection)
   {
