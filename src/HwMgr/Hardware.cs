@@ -9,7 +9,7 @@ namespace HwMgr
   {
   }
 
-  public unsafe partial class CritSecLock
+  public partial class CritSecLock
   {
     // One critical section, shared by every lock
     private static readonly object criticalSection = new object();

@@ -645,7 +645,7 @@ namespace HwMgr
     }
   }
 
-  public unsafe partial class CritSecLock : IDisposable
+  public partial class CritSecLock : IDisposable
   {
     public CritSecLock()
     {
